@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelIcon : MonoBehaviour {
+    public UISprite completedSprite;
+    public UISprite incompletedSprite;
+}
