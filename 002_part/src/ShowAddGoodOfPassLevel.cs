@@ -34,6 +34,7 @@ public class ShowAddGoodOfPassLevel : MonoBehaviour {
 			noticePopup.SetActive(true);
 			noticeLabel.text="+ "+amount;
 			Debug.Log ("+ "+amount);
+			Invoke("HideNotice", hideTime);
 		}
 	}
 	
