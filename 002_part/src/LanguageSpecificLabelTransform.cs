@@ -19,6 +19,7 @@ public class LanguageSpecificLabelTransform : MonoBehaviour {
 			label = GetComponent<UILabel>();
 			label.MakePixelPerfect();
 			originalScale = label.transform.localScale;
+			originalPos = label.transform.localPosition;
 		}
 		StartCoroutine(WaitUntilEndOfFrameAndApplyScale());
 	}
