@@ -300,15 +300,18 @@ namespace UnityEngine
 			return r.handle;
 		}
 
+		// Runs to the next yield; a nested coroutine that has already finished does not stop it.
 		static void Step(Routine r)
 		{
 			bool more;
-			try {
-				more = r.body.MoveNext();
-			} catch (Exception e) {
-				Debug.LogException(e);
-				more = false;
-			}
+			do {
+				try {
+					more = r.body.MoveNext();
+				} catch (Exception e) {
+					Debug.LogException(e);
+					more = false;
+				}
+			} while (more && r.body.Current is Coroutine && ((Coroutine)r.body.Current).done);
 			if (!more) {
 				routines.Remove(r);
 				r.handle.done = true;
@@ -382,12 +385,16 @@ namespace UnityEngine
 			foreach (Transform child in go.transform) {
 				DestroyNow(child.gameObject);
 			}
+			// The Transform goes last, so the object stays in its hierarchy during OnDestroy.
 			foreach (Component c in go.components.ToArray()) {
-				DestroyComponent(c);
+				if (!(c is Transform)) {
+					DestroyComponent(c);
+				}
 			}
 			if (go.transform.parent != null) {
 				go.transform.parent.children.Remove(go.transform);
 			}
+			go.transform.isDestroyed = true;
 			go.isDestroyed = true;
 			objects.Remove(go);
 		}
