@@ -53,6 +53,10 @@ public class BundleTests : SceneTest
 		PromoBundles.MarkBundleRemovedWithForce("bundle_345");
 		Restart();
 		Assert.Equal(new[] { "04LevelPack", "05LevelPack", "06LevelPack" }, Children("03Bundle456(Clone)/Packs"));
+
+		PersistantStore.SaveLong("BUNDLE_HIDE_TIME_bundle_456", DeviceUtils.SecondsSinceEpoch - 1);
+		Restart();
+		Assert.Null(At("Table/03Bundle456(Clone)"));
 	}
 
 	[Fact]

@@ -70,6 +70,10 @@ public class ChinaShopTests : SceneTest
 		ChinaEgamePurchaseManager.instance.OnPurchaseFail("a second answer");
 		Assert.True(At("Popups/NoticePopup").activeSelf);
 		Assert.Equal(1, Count("[Log] ChinaMarketManager (ChinaMarketManager) OnPurchaseFail"));
+
+		ShowNotice.HideNoticeOfThis();
+		Run("click 00ShopItem");
+		Assert.True(At("Popups/NoticePopup").activeSelf);
 	}
 
 	[Fact]
