@@ -30,6 +30,11 @@ public static class MenuScene
 		ChinaMarketManager market = Add<ChinaMarketManager>(managers, "ChinaMarketManager");
 		market.payMethod = payMethod;
 		market.shopItemConfigTxt = Enum.GetNames(typeof(ChinaPayMethod)).Select(m => Resources.Load<TextAsset>("ShopItemConfig_" + m)).ToArray();
+		// The SDKs answer by these objects' names.
+		Add<ChinaPaywi360Manager>(managers, "ChinaPaywi360Manager");
+		Add<ChinaEgamePurchaseManager>(managers, "ChinaEgamePurchaseManager");
+		Add<ChinaMobilePurchaseManager>(managers, "ChinaMobilePurchaseManager");
+		Add<ChinaUnipayManager>(managers, "ChinaUnipayManager");
 		Add<TerminateWithBackButton>(managers, "BackButton").showConfirmDialog = true;
 		Add<DebugLogger>(managers, "DebugLogger").loggerEnabled = true;
 		Add<FontReferences>(managers, "Fonts").fontReferences = new[] { EngineLoop.NewPrefab("MenuFont").AddComponent<UIFont>() };
@@ -107,6 +112,7 @@ public static class MenuScene
 		UISprite mute = Sprite(bar, "MuteButton", "MuteButton", -200f, -440f);
 		EnableMuteButtonOnScreenChange muteSwitch = bar.AddComponent<EnableMuteButtonOnScreenChange>();
 		muteSwitch.muteButtonCollider = mute.gameObject.AddComponent<Collider>();
+		muteSwitch.muteButtonCollider.enabled = false;
 		muteSwitch.screensToEnableOn = new[] { MenuManager.Screens.LevelPacks };
 		UISprite moreGames = Sprite(bar, "MoreGamesButton", "MoreGames", 0f, -440f);
 		UISprite hints = Sprite(bar, "HintsButton", "Hints", 200f, -440f);

@@ -86,6 +86,7 @@ public class LevelPacksTests : SceneTest
 	public void OpeningAnUnlockedPackShowsItsLevelSelectScreen()
 	{
 		Start();
+		Assert.True(Get<Collider>("MuteButton").enabled);
 		int changes = 0;
 		System.Action changed = () => changes++;
 		MenuManager.screenChanged += changed;
