@@ -26,11 +26,6 @@ namespace UnityEngine
 			Invoke(methodName, instance, args);
 		}
 
-		public T Call<T>(string methodName, params object[] args)
-		{
-			return Wrap<T>(Invoke(methodName, instance, args));
-		}
-
 		public void CallStatic(string methodName, params object[] args)
 		{
 			Invoke(methodName, null, args);

@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		public float normalizedTime {
 			get { return length > 0f ? time / length : 1f; }
-			set { time = value * length; }
 		}
 	}
 

@@ -444,7 +444,6 @@ namespace UnityEngine
 			copies[source.transform] = clone.transform;
 			clone.transform.localPosition = source.transform.localPosition;
 			clone.transform.localScale = source.transform.localScale;
-			clone.transform.localRotation = source.transform.localRotation;
 			foreach (Component c in source.components) {
 				if (!(c is Transform) && !c.isDestroyed) {
 					copies[c] = clone.AddComponent(c.GetType());

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-	public enum EventType { MouseDown, MouseUp, KeyDown, KeyUp, Repaint, Layout }
+	public enum EventType { Layout, Repaint }
 
 	public class Event
 	{

@@ -9,13 +9,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, LinuxPlayer, IPhonePlayer, Android, WP8Player }
+	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, Android, WP8Player }
 
 	public enum SystemLanguage { Chinese, English, Unknown }
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 
-	public enum KeyCode { None, Backspace, Return, Escape, Space }
+	public enum KeyCode { None, Escape }
 
 	public static class Application
 	{
