@@ -53,14 +53,9 @@ namespace UnityEngine
 
 		public static void RunFrame()
 		{
-			RunFrame(FrameTime);
-		}
-
-		public static void RunFrame(float deltaTime)
-		{
 			frameCount++;
-			Time.deltaTime = deltaTime;
-			Time.time += deltaTime;
+			Time.deltaTime = FrameTime;
+			Time.time += FrameTime;
 			Resume(r => r.wait is WaitForFixedUpdate && r.frame < frameCount);
 			foreach (Behaviour b in LiveBehaviours()) {
 				if (!b.started && b.enabled && !IsDestroyPending(b)) {
@@ -278,20 +273,17 @@ namespace UnityEngine
 				b.enableCalled = false;
 				Call(b, "OnDisable");
 			}
-			routines.RemoveAll(r => r.owner == (object)c && Finish(r));
-		}
-
-		static bool Finish(Routine r)
-		{
-			r.handle.done = true;
-			return true;
+			foreach (Routine r in routines.Where(r => r.owner == (object)c).ToArray()) {
+				routines.Remove(r);
+				r.handle.done = true;
+			}
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body)
 		{
 			Routine r = new Routine { owner = owner, body = body, handle = new Coroutine() };
 			if (!owner.gameObject.activeInHierarchy) {
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				r.handle.done = true;
 				return r.handle;
 			}
