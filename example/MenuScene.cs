@@ -79,6 +79,7 @@ public static class MenuScene
 			UpdateLevelSelectFrozenOverlay overlay = levelButton.gameObject.AddComponent<UpdateLevelSelectFrozenOverlay>();
 			overlay.lsb = select;
 			overlay.overlayGO = Sprite(levelButton.gameObject, "FrozenOverlay", "FrozenOverlay").gameObject;
+			overlay.overlayGO.AddComponent<OnlyShowIfChinese>();
 		}
 		selectScreen.SetActive(false);
 		menuManager.levelPacksScreen = packsScreen;

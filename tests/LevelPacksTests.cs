@@ -207,11 +207,15 @@ public class LevelPacksTests : SceneTest
 	}
 
 	[Fact]
-	public void LevelSelectOverlaysShowOnLockedLevelsInChinese()
+	public void LevelSelectOverlaysShowOnLockedLevelsInChineseOnly()
 	{
-		Chinese();
 		PlayerPrefs.SetInt("COMPLETED_LEVELS_pack1", 2);
 		Start();
+		Run("click 01LevelPack");
+		Assert.DoesNotContain(true, Overlays());
+
+		Chinese();
+		Restart();
 		Run("click 01LevelPack");
 		Assert.Equal(new[] { false, false, false, true, true, true, true, true }, Overlays());
 

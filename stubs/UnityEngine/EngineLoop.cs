@@ -58,7 +58,7 @@ namespace UnityEngine
 			Time.time += FrameTime;
 			Resume(r => r.wait is WaitForFixedUpdate && r.frame < frameCount);
 			foreach (Behaviour b in LiveBehaviours()) {
-				if (!b.started && b.enabled && !IsDestroyPending(b)) {
+				if (!b.started && b.enabled && b.gameObject.activeInHierarchy && !IsDestroyPending(b)) {
 					b.started = true;
 					Call(b, "Start");
 				}
