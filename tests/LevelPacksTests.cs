@@ -28,6 +28,14 @@ public class LevelPacksTests : SceneTest
 		Assert.Equal(Get<LevelSequenceColors>("Colors").badgeColors[5], Get<UISprite>("06LevelPack/Panel/Padlock(Clone)").color);
 		Assert.Null(At("06LevelPack/Panel/Tick(Clone)"));
 		Assert.Null(At("06LevelPack/Panel/LevelIcons(Clone)"));
+		Assert.Equal(string.Empty, Text("02LevelPack/Panel/Price"));
+		Assert.Equal("$0.99", Text("06LevelPack/Panel/Price"));
+		Assert.Equal("$0.99", PlayerPrefs.GetString("STOREKIT_PRICE_pack6"));
+
+		AppStore.Reset();
+		Get<MenuButtonLevelPack>("06LevelPack").Sync();
+		Assert.Equal(string.Empty, Text("06LevelPack/Panel/Price"));
+		Run("show");
 	}
 
 	[Fact]

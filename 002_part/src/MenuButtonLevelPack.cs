@@ -307,9 +307,8 @@ public class MenuButtonLevelPack : MonoBehaviour
             }
 
             description.text = Strings.levelLockNew1;
-            price.text = string.Empty;
+            price.text = StoreKit.GetFormattedPrice(levelSequence.productIdentifier);
 
-            // Price text is emptied just above, so this branch cannot run as the code stands.
             if( !string.IsNullOrEmpty(price.text))
             {
                 StoreKit.GetInstance().SetCachedPrice(levelSequence.productIdentifier, price.text);
