@@ -105,6 +105,7 @@ public static class MenuScene
 		followManager.firstLabel = followTitle;
 		followManager.labelsTopToBottom = new[] { weibo, forum };
 		followManager.needHideLabelsInNotEgame = new[] { forum };
+		follow.AddComponent<OnlyShowIfChinese>();
 
 		GameObject hintsPopup = Child(root, "HintsPopup");
 		Label(hintsPopup, "Text", "Tap a pack to see its levels.", 0f, 0f);
@@ -135,6 +136,11 @@ public static class MenuScene
 		showNotice.noticePopup = notice;
 		showNotice.noticeLabel = Label(notice, "Text", string.Empty, 0f, 40f);
 		showNotice.btnObject = new[] { Sprite(notice, "OkButton", "OkButton").gameObject, Sprite(notice, "CloseButton", "CloseButton").gameObject };
+		foreach (GameObject button in showNotice.btnObject) {
+			UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+			message.target = showNotice.gameObject;
+			message.functionName = "HideNoticeOfThis";
+		}
 		notice.SetActive(false);
 		GameObject addGold = Child(popups, "AddGoldPopup");
 		ShowAddGoodOfPassLevel showAddGold = Add<ShowAddGoodOfPassLevel>(popups, "AddGoldController");

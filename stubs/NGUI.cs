@@ -1,6 +1,6 @@
 // Stand-in for NGUI, the UI library the menus are built with: widgets, labels, sprites, panels,
-// atlases, fonts, the table and the draggable panel. Nothing is drawn; the start's "show" prints
-// the labels' texts and the sprites' names.
+// atlases, fonts, button messages, the table and the draggable panel. Nothing is drawn; the
+// start's "show" prints the labels' texts and the sprites' names.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -114,6 +114,20 @@ public class UIAtlas : MonoBehaviour
 
 public class UIFont : MonoBehaviour
 {
+}
+
+/// <summary>
+/// A button wired in the scene: when clicked, it sends its function to the target object.
+/// </summary>
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		target.SendMessage(functionName);
+	}
 }
 
 public class UIDraggablePanel : MonoBehaviour

@@ -103,9 +103,13 @@ public class ChinaShopTests : SceneTest
 	}
 
 	[Fact]
-	public void FollowLabelsStackAndHideTheEgameOnesUnderOtherPayMethods()
+	public void FollowShowsInChineseOnlyStackedWithTheEgameLabelsHiddenUnderOtherPayMethods()
 	{
 		Start(ChinaPayMethod.egame);
+		Assert.Null(GameObject.Find("Follow"));
+
+		Chinese();
+		Restart(ChinaPayMethod.egame);
 		Assert.Equal(-311f, At("Follow/Weibo").transform.localPosition.y);
 		Assert.Equal(-322f, At("Follow/EgameForum").transform.localPosition.y);
 

@@ -60,7 +60,7 @@ public class LocalisationTests : SceneTest
 	}
 
 	[Fact]
-	public void NoticeShowsTheChosenButtonTogglesAndHidesItself()
+	public void NoticeShowsTheChosenButtonTogglesAndHidesItselfOrOnClick()
 	{
 		Chinese();
 		Start();
@@ -78,7 +78,7 @@ public class LocalisationTests : SceneTest
 		Assert.False(At("Popups/NoticePopup").activeSelf);
 
 		ShowNotice.ShowNoticeOfInfo("hello");
-		ShowNotice.HideNoticeOfThis();
+		Run("click OkButton");
 		Assert.False(At("Popups/NoticePopup").activeSelf);
 	}
 
