@@ -36,6 +36,13 @@ public class BundleTests : SceneTest
 		Assert.True(Get<UILabel>(Bundle + "/Title").enabled);
 		Assert.Equal(1, Count("[Log] GameMetrics: BundleAppeared (Bundle: bundle_345)"));
 
+		// A store answer between the scene's Awake and its first frame.
+		EngineLoop.Reset();
+		MenuScene.Build(ChinaPayMethod.trial);
+		StoreKit.GetInstance().TriggerPurchaseProductAttempt("pack3", "", "");
+		EngineLoop.RunFrame();
+		Assert.True(Get<UILabel>(Bundle + "/Title").enabled);
+
 		PersistantStore.SaveLong("BUNDLE_HIDE_TIME_bundle_345", DeviceUtils.SecondsSinceEpoch - 1);
 		Restart();
 		Assert.Null(At("Table/" + Bundle));

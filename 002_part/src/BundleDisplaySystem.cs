@@ -10,7 +10,7 @@ public class BundleDisplaySystem : MonoBehaviour
 	private List<BundleDisplayButton> bundleDisplayButtons;
 	private List<BundleDisplayButton> bundleButtonsToShow;
 	private bool willDelayBundleShow = false;
-	private bool isInitialising = false;
+	private bool isInitialising = true;
 	private float verticalPackPadding = 20f;
 	private float levelPackHeight = 176f;
 	private static string SORT_INDEX_TO_DISPLAY_AFTER_WELCOME_B = "02";
