@@ -230,6 +230,11 @@ public class LevelPacksTests : SceneTest
 		PlayerPrefs.SetInt("COMPLETED_LEVELS_pack1", 5);
 		StoreKit.GetInstance().TriggerPurchaseProductAttempt("pack4", "Pack4", "StoreAnswered");
 		Assert.Equal(new[] { false, false, false, false, false, false, true, true }, Overlays());
+
+		// A button whose overlay was not given it finds it on its object.
+		UpdateLevelSelectFrozenOverlay unwired = Spawn<UpdateLevelSelectFrozenOverlay>(o => o.overlayGO = new GameObject("Overlay"));
+		Run("wait 0.04");
+		Assert.False(unwired.overlayGO.activeSelf);
 	}
 
 	static bool[] Overlays()

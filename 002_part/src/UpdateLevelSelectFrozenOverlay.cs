@@ -11,6 +11,7 @@ public class UpdateLevelSelectFrozenOverlay : MonoBehaviour {
 	protected void Awake(){
 		StoreKit.storeKitUpdated += Resync;			
 		iCloudSync.iCloudUpdated += Resync;	
+		if(!lsb) lsb = GetComponent<LevelSelectButton>();
 		lsb.OnPostInit += Resync;
 	}
 	
