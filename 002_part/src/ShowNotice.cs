@@ -63,6 +63,7 @@ public class ShowNotice : MonoBehaviour {
 		}
 		try
 		{
+			CancelInvoke("HidePopup");
 			Invoke("HidePopup", 5f);
 		}
 		catch(System.Exception)

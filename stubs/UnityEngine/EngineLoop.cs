@@ -331,6 +331,11 @@ namespace UnityEngine
 			invocations.Add(new Invocation { owner = owner, method = method, time = Time.time + time });
 		}
 
+		internal static void CancelInvoke(MonoBehaviour owner, string method)
+		{
+			invocations.RemoveAll(i => i.owner == (object)owner && i.method == method);
+		}
+
 		internal static Object FindObjectOfType(Type type)
 		{
 			return FindObjectsOfType(type).FirstOrDefault();

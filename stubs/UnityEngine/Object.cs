@@ -310,6 +310,11 @@ namespace UnityEngine
 		{
 			EngineLoop.Invoke(this, methodName, time);
 		}
+
+		public void CancelInvoke(string methodName)
+		{
+			EngineLoop.CancelInvoke(this, methodName);
+		}
 	}
 
 	public class Transform : Component, IEnumerable
