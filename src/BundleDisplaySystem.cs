@@ -199,7 +199,7 @@ public class BundleDisplaySystem : MonoBehaviour
 		string[]bundleContents = PromoBundles.GetBundleContents(bundleId);
 		D.Assert(bundleContents != null && bundleContents.Length >= 1, "Contents of Bundle with productId [" + bundleId + "] must not be null or empty!");
 		
-		MenuButtonLevelPack bundleContentsForChildLevelPack = levelPacksScreen.GetMenuButtonWithProductIdentifier(bundleContents[0]);
+		MenuButtonLevelPack firstLevelPackButton = levelPacksScreen.GetMenuButtonWithProductIdentifier(bundleContents[0]);
 		
 		BundleDisplayButton bundleDisplayButtonPrefab = null;
 		
@@ -214,7 +214,7 @@ public class BundleDisplaySystem : MonoBehaviour
 		D.Assert( bundleDisplayButtonPrefab != null, "Button prefab does not exist for bundle id " + bundleId);
 		
 		BundleDisplayButton bundleDisplayButton = Instantiate(bundleDisplayButtonPrefab , Vector3.zero, Quaternion.identity) as BundleDisplayButton;
-		bundleDisplayButton.transform.parent = bundleContentsForChildLevelPack.transform.parent;
+		bundleDisplayButton.transform.parent = firstLevelPackButton.transform.parent;
 		MenuButtonLevelPack triggerPack = levelPacksScreen.GetMenuButtonWithProductIdentifier(bundleDisplayButton.triggerLevelSequenceId);
 		string packIndex = string.Empty;
 		if(triggerPack != null)

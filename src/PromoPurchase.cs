@@ -59,11 +59,11 @@ public class PromoPurchase : MonoBehaviour {
 	public void TakeMenuButtons( MenuButtonLevelPack[] buttons )
 	{
 		List<MenuButtonLevelPack> filteredButtons = new List<MenuButtonLevelPack>();
-		foreach ( MenuButtonLevelPack mbtt in buttons )
+		foreach ( MenuButtonLevelPack button in buttons )
 		{
-			bool isIncluded = IsSequenceInBundleSequences(mbtt.GetLevelSequence.productIdentifier);
+			bool isIncluded = IsSequenceInBundleSequences(button.GetLevelSequence.productIdentifier);
 			if ( isIncluded ) {
-				filteredButtons.Add(mbtt);
+				filteredButtons.Add(button);
 			}
 		}
 	}
@@ -82,7 +82,7 @@ public class PromoPurchase : MonoBehaviour {
 		if ( bundle == null ) {
 			return 0;
 		}
-		int repeatedPurchaseableLevelPacksCount = 0;
+		int purchaseableLevelPacksCount = 0;
 		foreach ( string packID in bundle )
 		{
 			bool hasPurchasedProduct = StoreKit.GetInstance().HasPurchasedProduct(packID);
@@ -90,12 +90,12 @@ public class PromoPurchase : MonoBehaviour {
 				LevelSequence packSequence = ObjectCache.Instance.menuLevelSequences.GetLevelSequenceWithIdentifier(packID);
 				if (packSequence != null) {
 					if ( !packSequence.HasUnlockedPack() ) {
-						++repeatedPurchaseableLevelPacksCount;
+						++purchaseableLevelPacksCount;
 					}
 				}
 			}
 		}
-		return repeatedPurchaseableLevelPacksCount;
+		return purchaseableLevelPacksCount;
 	}
 
 	/// <summary>

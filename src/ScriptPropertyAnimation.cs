@@ -22,12 +22,12 @@ public class ScriptPropertyAnimation : MonoBehaviour
 	{
 		EnsureAnimationsAreCreated();
 		
-		ScriptPropertyAnimationData abp = new ScriptPropertyAnimationData();
-		abp.typeName = type.AssemblyQualifiedName;
-		abp.curve = curve;
-		abp.propertyName = propertyName;
-		abp.path = path;
-		animations.Add(abp);
+		ScriptPropertyAnimationData animationData = new ScriptPropertyAnimationData();
+		animationData.typeName = type.AssemblyQualifiedName;
+		animationData.curve = curve;
+		animationData.propertyName = propertyName;
+		animationData.path = path;
+		animations.Add(animationData);
 		
 	}
 
