@@ -61,8 +61,7 @@ public class ChinaMarketManager : MonoBehaviour {
 
     public string GetShopConfig()
     {
-        string txt = shopItemConfigTxt[(int)payMethod].text;
-        return txt;
+        return shopItemConfigTxt[(int)payMethod].text;
     }
 
     public void Pay(ShopItemConfig payingItem)

@@ -276,7 +276,7 @@ public class MenuButtonLevelPack : MonoBehaviour
                 // Row count rounds up so a partial last row still counts, e.g. 13 levels at 5
                 // columns gives 3 rows; cols is capped by the level count so a short pack is not
                 // centred as if it filled a whole row.
-                int rows = Mathf.CeilToInt( (float)levelSequence.boardData.Length / (float)cols );
+                int rows = Mathf.CeilToInt( (float)levelSequence.boardData.Length / cols );
                 // Half the grid size in panel units, since each icon cell is scaled by the mesh's
                 // localScale (15); offsetting by half centres the grid on the button.
                 float width = (cols / 2f) * levelPackIconsMesh.transform.localScale.x;

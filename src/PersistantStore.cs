@@ -27,8 +27,7 @@ public class PersistantStore {
 	/// A missing key counts as 0, so the first call stores value itself; the sum can overflow int.
 	/// </summary>
 	public static void SaveAdditiveInt(string key, int value){
-		int val = GetInt(key);
-		SaveInt(key, val+value);
+		SaveInt(key, GetInt(key)+value);
 	}
 	
 	public static void SaveInt(string key, int value){
@@ -50,8 +49,7 @@ public class PersistantStore {
 	/// Long values are kept as strings since PlayerPrefs has no 64-bit int.
 	/// </summary>
 	public static void SaveLong(string key, long value){
-		string val = value.ToString();
-		SaveString(key, val);
+		SaveString(key, value.ToString());
 	}
 	
 	public static long GetLong(string key, long defaultValue = 0){
